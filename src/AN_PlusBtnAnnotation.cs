@@ -1,0 +1,5 @@
+public enum AN_PlusBtnAnnotation {
+	ANNOTATION_NONE = 0,
+	ANNOTATION_BUBBLE = 1,
+	ANNOTATION_INLINE = 2
+}

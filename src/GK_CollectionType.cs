@@ -1,0 +1,4 @@
+public enum GK_CollectionType {
+	GLOBAL = 1,
+	FRIENDS = 0
+}

@@ -1,0 +1,4 @@
+public enum GK_MatchSendDataMode {
+	RELIABLE = 0,
+	UNRELIABLE = 1
+}

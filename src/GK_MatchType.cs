@@ -1,0 +1,4 @@
+public enum GK_MatchType {
+	TurnBased = 0,
+	RealTime = 1
+}

@@ -1,0 +1,4 @@
+public enum GK_PhotoSize {
+	GKPhotoSizeSmall = 0,
+	GKPhotoSizeNormal = 1
+}

@@ -1,0 +1,5 @@
+public enum GK_PlayerConnectionState {
+	Unknown = 0,
+	Connected = 1,
+	Disconnected = 2
+}

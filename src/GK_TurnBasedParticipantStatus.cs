@@ -1,0 +1,8 @@
+public enum GK_TurnBasedParticipantStatus {
+	Unknown = 0,
+	Invited = 1,
+	Declined = 2,
+	Matching = 3,
+	Active = 4,
+	Done = 5
+}

@@ -1,0 +1,5 @@
+public enum GPBoardTimeSpan {
+	ALL_TIME = 2,
+	WEEK = 1,
+	TODAY = 0
+}

@@ -1,0 +1,4 @@
+public enum GPCollectionType {
+	GLOBAL = 0,
+	FRIENDS = 1
+}
