@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Soundmanager : MonoBehaviour {
+
+	public void PlayMusic()
+	{
+		GetComponent<AudioSource>().Play();
+	}
+}
