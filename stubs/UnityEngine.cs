@@ -35,7 +35,6 @@ namespace UnityEngine
 				}
 				if(b.gameObject.activeInHierarchy) b.Send("Update");
 			}
-			keys = new KeyCode[0];
 			foreach(var r in routines.ToArray())
 			{
 				if(r.frame < frame && Time.time >= r.at && routines.Remove(r)) Step(r.owner, r.routine);
@@ -51,7 +50,7 @@ namespace UnityEngine
 
 		internal static void Step(MonoBehaviour owner, IEnumerator routine)
 		{
-			if(!routine.MoveNext() || !owner.gameObject.activeInHierarchy) return;
+			if(!routine.MoveNext()) return;
 			var wait = routine.Current as WaitForSeconds;
 			routines.Add((owner, routine, frame, Time.time + (wait == null ? 0f : wait.seconds)));
 		}

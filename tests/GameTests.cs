@@ -16,7 +16,7 @@ public class GameTests {
 	public GameTests()
 	{
 		Engine.Reset();
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Application.persistentDataPath = Directory.CreateTempSubdirectory().CreateSubdirectory("data").FullName;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		StartButtonScript.gamePlayed = false;
 	}
