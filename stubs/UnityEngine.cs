@@ -234,7 +234,6 @@ namespace UnityEngine
 
 	public enum NetworkReachability {
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
