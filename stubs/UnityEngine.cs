@@ -82,6 +82,17 @@ namespace UnityEngine
 			if(method != null) method.Invoke(this, null);
 		}
 
+		internal void Enable(bool enable)
+		{
+			if(enable && !awoken)
+			{
+				awoken = true;
+				Send("Awake");
+			}
+			if(!enable) Engine.routines.RemoveAll(r => r.owner == this);
+			Send(enable ? "OnEnable" : "OnDisable");
+		}
+
 		public void StartCoroutine(IEnumerator routine)
 		{
 			Engine.Step(this, routine);
@@ -121,13 +132,7 @@ namespace UnityEngine
 		{
 			foreach(MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
 			{
-				if(enable && !b.awoken)
-				{
-					b.awoken = true;
-					b.Send("Awake");
-				}
-				if(!enable) Engine.routines.RemoveAll(r => r.owner == b);
-				b.Send(enable ? "OnEnable" : "OnDisable");
+				b.Enable(enable);
 			}
 			foreach(Transform child in transform.children.ToArray())
 			{
@@ -141,12 +146,7 @@ namespace UnityEngine
 			component.gameObject = this;
 			components.Add(component);
 			var b = component as MonoBehaviour;
-			if(b != null && activeInHierarchy)
-			{
-				b.awoken = true;
-				b.Send("Awake");
-				b.Send("OnEnable");
-			}
+			if(b != null && activeInHierarchy) b.Enable(true);
 			return component;
 		}
 
