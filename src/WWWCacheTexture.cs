@@ -35,6 +35,8 @@ public class WWWCacheTexture : MonoBehaviour {
 	private int count;
 	private IEnumerator sCoroutine;
 	private IEnumerator lCoroutine;
+	private Texture2D appliedTexture;
+	private Sprite appliedSprite;
 
 	private enum TexCall {
 		AwakeCount,
@@ -59,12 +61,12 @@ public class WWWCacheTexture : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		if (dataList == null) StartCoroutine(sCoroutine);
+		if (dataList == null || dataList.Count == 0) StartCoroutine(sCoroutine);
 		else StartCoroutine(lCoroutine);
 	}
 
 	void OnDisable() {
-		if (dataList == null) StopCoroutine(sCoroutine);
+		if (dataList == null || dataList.Count == 0) StopCoroutine(sCoroutine);
 		else StopCoroutine(lCoroutine);
 	}
 
@@ -122,7 +124,7 @@ public class WWWCacheTexture : MonoBehaviour {
 		if (!File.Exists(texturePath)) yield break;
 		byte[] imageBytes = File.ReadAllBytes(texturePath);
 		Texture2D tex2D = new Texture2D(originalPixelWidth, originalPixelHeight);
-		if (tex2D.LoadImage(imageBytes)) texture = tex2D;
+		if (tex2D.LoadImage(imageBytes)) { Destroy(texture); texture = tex2D; }
 		else yield break;
 		ApplyTexture(texture);
 
@@ -137,9 +139,12 @@ public class WWWCacheTexture : MonoBehaviour {
 	}
 
 	private void ApplyTexture (Texture2D texture) {
+		Destroy(appliedSprite);
+		Destroy(appliedTexture);
+		appliedTexture = texture;
 		var img = GetComponent<Image>();
 		if (img) {
-			img.sprite = Sprite.Create(texture,
+			img.sprite = appliedSprite = Sprite.Create(texture,
 				new Rect(0, 0, originalPixelWidth, originalPixelHeight),
 				Vector2.zero);
 			return;
@@ -148,7 +153,7 @@ public class WWWCacheTexture : MonoBehaviour {
 		var sr = GetComponent<SpriteRenderer>();
 		if (sr) {
 			
-			sr.sprite = UnityEngine.Sprite.Create(texture,new Rect (0, 0, originalPixelWidth, originalPixelHeight), new Vector2 (0.5f, 0.5f));
+			sr.sprite = appliedSprite = UnityEngine.Sprite.Create(texture,new Rect (0, 0, originalPixelWidth, originalPixelHeight), new Vector2 (0.5f, 0.5f));
 			return;
 		}
 

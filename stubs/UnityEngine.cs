@@ -66,6 +66,10 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
+		public static void Destroy(object obj)
+		{
+		}
+
 		public static implicit operator bool(Component component)
 		{
 			return component != null;

@@ -243,6 +243,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void BannerWithoutItsListShowsNothingWhenShownAgain()
+	{
+		var image = Obj("Banner", false).AddComponent<Image>();
+		Banner("file:///nowhere/list.json", image.gameObject);
+		image.gameObject.SetActive(false);
+		image.gameObject.SetActive(true);
+		Run(1f);
+		Assert.Null(image.sprite);
+	}
+
+	[Fact]
 	public void BannerTapOpensTheLinkOnlyWhenOnline()
 	{
 		var banner = Banner(Server(true), Obj("Banner", false));
