@@ -61,17 +61,16 @@ public class WWWCacheTexture : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		if (dataList == null || dataList.Count == 0) StartCoroutine(sCoroutine);
+		if (dataList == null) StartCoroutine(sCoroutine);
 		else StartCoroutine(lCoroutine);
 	}
 
 	void OnDisable() {
-		if (dataList == null || dataList.Count == 0) StopCoroutine(sCoroutine);
+		if (dataList == null) StopCoroutine(sCoroutine);
 		else StopCoroutine(lCoroutine);
 	}
 
 	private IEnumerator StartLoad() {
-		dataList = new List<CacheData>();
 		CacheData[] jsonData = null;
 		using (var www = new WWW(jsonLink)) {
 			yield return www;
@@ -80,6 +79,7 @@ public class WWWCacheTexture : MonoBehaviour {
 		}
 		if (jsonData == null) yield break;
 
+		dataList = new List<CacheData>();
 		dataList.AddRange(jsonData);
 		StartCoroutine(LoadTexture());
 	}
