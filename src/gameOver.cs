@@ -53,12 +53,12 @@ public class gameOver : MonoBehaviour {
 	//=== share anim ===
 	public void ShareButtonClicked()
 	{
-		AnimatorStateInfo x = shareAnimCtrl.GetCurrentAnimatorStateInfo(0);
+		AnimatorStateInfo stateInfo = shareAnimCtrl.GetCurrentAnimatorStateInfo(0);
 		
-		if(x.nameHash == shareAnimStateHash[0] || x.nameHash == shareAnimStateHash[3])
+		if(stateInfo.nameHash == shareAnimStateHash[0] || stateInfo.nameHash == shareAnimStateHash[3])
 		{
 			shareAnimCtrl.SetTrigger(shareAnimTrigger[0]);
-		}else if(x.nameHash == shareAnimStateHash[1] || x.nameHash == shareAnimStateHash[2])
+		}else if(stateInfo.nameHash == shareAnimStateHash[1] || stateInfo.nameHash == shareAnimStateHash[2])
 		{
 			shareAnimCtrl.SetTrigger(shareAnimTrigger[1]);
 		}
@@ -66,9 +66,9 @@ public class gameOver : MonoBehaviour {
 
 	public bool isShareIconsOpend()
 	{
-		AnimatorStateInfo x = shareAnimCtrl.GetCurrentAnimatorStateInfo(0);
+		AnimatorStateInfo stateInfo = shareAnimCtrl.GetCurrentAnimatorStateInfo(0);
 		
-		if(x.nameHash == shareAnimStateHash[1] || x.nameHash == shareAnimStateHash[2])
+		if(stateInfo.nameHash == shareAnimStateHash[1] || stateInfo.nameHash == shareAnimStateHash[2])
 		{
 			return true;
 		}
