@@ -110,7 +110,6 @@ public class WWWCacheTexture : MonoBehaviour {
 		textureLink = dataList[index].textureUrl;
 		texturePath = Application.persistentDataPath + "/" + textureName;
 		if (!IsInsideFolder(texturePath, Application.persistentDataPath)) yield break;
-		Texture2D texture = new Texture2D(originalPixelWidth, originalPixelHeight);
 
 		if (!File.Exists(texturePath) && Application.internetReachability != NetworkReachability.NotReachable) {
 			using (var www = new WWW(textureLink)) {
@@ -123,9 +122,8 @@ public class WWWCacheTexture : MonoBehaviour {
 
 		if (!File.Exists(texturePath)) yield break;
 		byte[] imageBytes = File.ReadAllBytes(texturePath);
-		Texture2D tex2D = new Texture2D(originalPixelWidth, originalPixelHeight);
-		if (tex2D.LoadImage(imageBytes)) { Destroy(texture); texture = tex2D; }
-		else yield break;
+		Texture2D texture = new Texture2D(originalPixelWidth, originalPixelHeight);
+		if (!texture.LoadImage(imageBytes)) yield break;
 		ApplyTexture(texture);
 
 		transitionLink = dataList[index].transitionUrlAndroid;
